@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour {
 	public int levelNum=1;
 	public int moneyOfTheLevel=0;
 	public int goalOfTheLevel;//Bu level için kazanılması gereken para
-	ProgressBar.ProgressBarBehaviour goalbar;
+	ProgressBar.ProgressRadialBehaviour goalbar;
 
 	/* ***** Oyun Değişkenleri **** */
 	public bool gamePaused;
@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
 	BannerView bannerView;
 	bool isPremium=false;
 	InterstitialAd interstitial;
-	string myTag;
+	string myTag = "blmnrd_37";
 	/* ************ */
 
 	// Use this for initialization
@@ -111,7 +111,7 @@ public class GameManager : MonoBehaviour {
 
 		panelAc (0);
 
-		goalbar = GameObject.Find("GoalBarObject").GetComponent<ProgressBar.ProgressBarBehaviour>();
+		goalbar = GameObject.Find("GoalBarObject").GetComponent<ProgressBar.ProgressRadialBehaviour>();
 		GameObject.Find ("btn_speed_001").GetComponent<Image> ().color = new Color (1.0f, 0.65f, 0.65f, 1.0f);
 
 		SetGameSpeed (1);
@@ -317,6 +317,7 @@ public class GameManager : MonoBehaviour {
 		satisikonlari (true);
 		GameObject building = Instantiate (Resources.Load("prefabs/salesign",typeof(GameObject)), position, Quaternion.identity) as GameObject;
 		building.transform.parent=saleicons.transform;
+		building.GetComponent<SaleSignScript> ().buildPos = buildPos;
 		satisikonlari (false);
 		// sellprice comes from the last UpdateBilgi, so this depends on the panel that was opened.
 		money += sellprice;
