@@ -74,7 +74,7 @@ namespace UnityEngine
 			component.gameObject = this;
 			// Unity never leaves a serialized field of a plain serializable class null.
 			foreach (FieldInfo field in Engine.SerializedFields(type))
-				if (field.FieldType.IsClass && field.FieldType.IsSerializable && !field.FieldType.IsArray && field.FieldType != typeof(string) && field.GetValue(component) == null)
+				if (field.FieldType.IsClass && field.FieldType.IsDefined(typeof(SerializableAttribute), false) && !field.FieldType.IsArray && field.FieldType != typeof(string) && field.GetValue(component) == null)
 					field.SetValue(component, Activator.CreateInstance(field.FieldType));
 			components.Add(component);
 			return component;

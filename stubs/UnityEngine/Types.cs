@@ -38,8 +38,6 @@ namespace UnityEngine
 			Vector3 gap = target - current;
 			return gap.magnitude <= maxDistanceDelta ? target : current + gap.normalized * maxDistanceDelta;
 		}
-
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion
