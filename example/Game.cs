@@ -109,6 +109,13 @@ public static class Game
 		g.GetComponent<Button>().onClick.AddListener(click);
 	}
 
+	/// <summary>The cost, fee and customers that GameManager fills in.</summary>
+	static void InfoTexts(Transform panel, string prefix)
+	{
+		foreach (string field in new string[] { "cost", "fee", "customer" })
+			Txt(panel, prefix + "_txt_" + field, "");
+	}
+
 	static void Switches(Transform parent, Action<bool> sound, Action<bool> music)
 	{
 		Btn(parent, "btn_soundOn", "Sound on", () => sound(true));
@@ -214,15 +221,11 @@ public static class Game
 			Btn(panel, "btn_evkur" + t, "Shop " + (t + 1), () => gm.EvKur(t));
 		}
 		panel = Panel("panel_confirmDialog", canvas);
-		Txt(panel, "pinf_txt_cost", "");
-		Txt(panel, "pinf_txt_fee", "");
-		Txt(panel, "pinf_txt_customer", "");
+		InfoTexts(panel, "pinf");
 		Btn(panel, "pconf_btn_ok", "Buy", gm.EvOnayla);
 		Btn(panel, "pconf_btn_cancel", "Cancel", gm.UpdateIptal);
 		panel = Panel("panel_update", canvas);
-		Txt(panel, "pupdate_txt_cost", "");
-		Txt(panel, "pupdate_txt_fee", "");
-		Txt(panel, "pupdate_txt_customer", "");
+		InfoTexts(panel, "pupdate");
 		Btn(panel, "pupdate_btn_ok", "Upgrade", gm.UpdateOnay);
 		Btn(panel, "pupdate_btn_sell", "Sell", gm.SatisOnay);
 		Btn(panel, "pupdate_btn_cancel", "Cancel", gm.UpdateIptal);
