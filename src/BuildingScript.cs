@@ -108,9 +108,9 @@ public class BuildingScript : MonoBehaviour {
 			}
 		
 			if (buildProgress < 1) {
-				// Progress grows by a fixed step each frame, scaled by gamespeed, so build time
-				// depends on frame rate.
-				buildProgress += 0.01f * gmScript.gamespeed;
+				// Progress grows by 0.6 a second of game time (gamespeed reaches it through
+				// Time.timeScale), so a build takes about 1.7 s at any frame rate.
+				buildProgress += 0.6f * Time.deltaTime;
 				SetProgress (buildProgress);
 				txtMusteri.text = (buildProgress * 100).ToString ("0") + "%";
 			} else {
