@@ -24,11 +24,10 @@ public class BuildingScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject temp=GameObject.Find ("GameManager");
-		gmScript = temp.GetComponent<GameManager> ();
+		gmScript = GameObject.Find ("GameManager").GetComponent<GameManager> ();
 		// Depends on the prefab's child order: child 1 holds the TextMesh and child 3 holds the
 		// bar.
-		txtMusteri = (TextMesh)gameObject.transform.GetChild(1).GetComponent(typeof(TextMesh));
+		txtMusteri = gameObject.transform.GetChild(1).GetComponent<TextMesh>();
 		progressBar = gameObject.transform.GetChild (3);
 		// The bar's position at full scale is cached so SetProgress can shift it back to the left
 		// edge.
@@ -59,11 +58,10 @@ public class BuildingScript : MonoBehaviour {
 	}
 
 	public void BinayiSat(){
-		Vector3 temppos = transform.position;
 		// A shop can only be sold while it is empty, so customers inside never point at a
 		// destroyed building.
 		if (CurrentCustomer <= 0) {
-			if(gmScript.binaSat (temppos,buildPos)){
+			if(gmScript.binaSat (transform.position,buildPos)){
 				Destroy (gameObject);
 			}
 		}
@@ -85,8 +83,7 @@ public class BuildingScript : MonoBehaviour {
 		int id = buildTypeID + 1;
 		// Builds the prefab path from the 1-based type and the level. Example: type 2 at level 3
 		// gives "prefabs/bina_03_3".
-		GameObject temp=Resources.Load ("prefabs/bina_0"+id+"_"+sayi, typeof(GameObject)) as GameObject;
-		GameObject building = Instantiate (temp, transform.position, transform.rotation) as GameObject;
+		GameObject building = Instantiate (Resources.Load ("prefabs/bina_0"+id+"_"+sayi, typeof(GameObject)), transform.position, transform.rotation) as GameObject;
 		building.transform.parent = transform.parent;
 		BuildingScript bscript = building.GetComponent<BuildingScript> ();
 		// The replacement keeps the same lot index so later sales and customer lookups stay

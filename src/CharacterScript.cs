@@ -44,10 +44,8 @@ public class CharacterScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject temp=GameObject.Find ("GameManager");
-		gmScript = temp.GetComponent<GameManager> ();
-		temp=GameObject.Find ("StopperManager");
-		smScript = temp.GetComponent<StopperManager> ();
+		gmScript = GameObject.Find ("GameManager").GetComponent<GameManager> ();
+		smScript = GameObject.Find ("StopperManager").GetComponent<StopperManager> ();
 		moneyBar = gameObject.transform.GetChild(0);
 		audio = GetComponent<AudioSource> ();
 	}
@@ -81,7 +79,6 @@ public class CharacterScript : MonoBehaviour {
 							float distance = Vector2.Distance (transform.position, buildpos);
 							if (distance > 0.1f) {
 								GetComponent<Rigidbody2D> ().isKinematic = false;
-								Vector2 direction = (buildpos - transform.position).normalized;
 								float movedist = speed * Time.deltaTime * 5;
 								transform.position = Vector3.MoveTowards (transform.position, buildpos, movedist);	
 							} else {
@@ -137,7 +134,6 @@ public class CharacterScript : MonoBehaviour {
 				float distance = Vector2.Distance (transform.position, nextpos);
 				if (distance > 0.5f) {
 					GetComponent<Rigidbody2D> ().isKinematic = false;
-					Vector2 direction = (nextpos - transform.position).normalized;
 					float movedist = speed * Time.deltaTime;
 					transform.position = Vector2.MoveTowards (transform.position, nextpos, movedist);	
 					transform.rotation = paths [current - 1].rotation;
@@ -159,8 +155,7 @@ public class CharacterScript : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other) {
 		if (!inShop && iAmFree) {
 			// The trigger collider has to be a child of the building object.
-			GameObject tempObj = other.transform.parent.gameObject;
-			bScript = tempObj.GetComponent<BuildingScript>();
+			bScript = other.transform.parent.GetComponent<BuildingScript>();
 			btemppos = bScript.buildPos;
 			int binatype=bScript.buildPublicType;
 			// A customer skips lots already visited, categories already paid for, and everything
@@ -190,9 +185,7 @@ public class CharacterScript : MonoBehaviour {
 					inShop = true;
 				}
 				else if (!stopperEntered [btemppos]) {
-					bool tryHim = smScript.BinayaGir(btemppos);
-					
-					if(tryHim){
+					if(smScript.BinayaGir(btemppos)){
 						stopperEntered [btemppos] = true;
 						inShop = true;
 						inStopper = true;

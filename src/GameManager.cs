@@ -219,7 +219,7 @@ public class GameManager : MonoBehaviour {
 		GameObject.Find ("btn_speed_00" + gamespeed).GetComponent<Image> ().color = Color.white;
 		GameObject.Find ("btn_speed_00" + gspeed).GetComponent<Image> ().color = new Color (1.0f, 0.65f, 0.65f, 1.0f);
 		gamespeed = gspeed;
-		Time.timeScale = (float)gamespeed; 
+		Time.timeScale = gamespeed;
 		// Physics steps are scaled with timeScale so the number of steps per game second stays the
 		// same.
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
@@ -432,7 +432,7 @@ public class GameManager : MonoBehaviour {
 		if (money >= BinaUpdateCosts [aktifbina, 0]) {
 			satisikonlari (true);
 		} else {
-			GameObject temp=(GameObject)Instantiate(Resources.Load("prefabs/errormsg",typeof(GameObject)),transform.position,Quaternion.identity) as GameObject;
+			GameObject temp=Instantiate(Resources.Load("prefabs/errormsg",typeof(GameObject)),transform.position,Quaternion.identity) as GameObject;
 			temp.transform.SetParent(canvas, false);
 			temp.transform.GetChild(0).GetComponent<Text>().text="You don't have enough money to buy this building.";
 		}

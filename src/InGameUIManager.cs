@@ -18,8 +18,7 @@ public class InGameUIManager : MonoBehaviour
 
 	void Start () 
 	{
-		GameObject GMObject = GameObject.Find("GameManager");
-		gmScript = GMObject.GetComponent<GameManager>();
+		gmScript = GameObject.Find("GameManager").GetComponent<GameManager>();
 
 		btn_soundOn = GameObject.Find("btn_soundOn");
 		btn_soundOff = GameObject.Find("btn_soundOff");

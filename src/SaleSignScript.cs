@@ -10,8 +10,7 @@ public class SaleSignScript : MonoBehaviour {
 	public int buildPos;//hangi yer
 
 	void Start () {
-		GameObject temp=GameObject.Find ("GameManager");
-		gmScript = temp.GetComponent<GameManager> ();
+		gmScript = GameObject.Find ("GameManager").GetComponent<GameManager> ();
 	}
 
 	void OnMouseDown(){
