@@ -39,10 +39,10 @@ public class BuildingScript : MonoBehaviour {
 		destroyscript = constructionObj.GetComponent<AutoDestroy>();
 	}
 
-	void ToggleObject(bool type){
-		transform.GetComponent<SpriteRenderer> ().enabled = type;
-		transform.GetComponent<BoxCollider2D> ().enabled = type;
-		transform.GetChild (0).GetComponent<CircleCollider2D> ().enabled = type;
+	void ToggleObject(bool show){
+		transform.GetComponent<SpriteRenderer> ().enabled = show;
+		transform.GetComponent<BoxCollider2D> ().enabled = show;
+		transform.GetChild (0).GetComponent<CircleCollider2D> ().enabled = show;
 	}
 
 	public void StartUpdate(){

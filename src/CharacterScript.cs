@@ -29,7 +29,7 @@ public class CharacterScript : MonoBehaviour {
 	/// <summary>
 	/// 99 stands for "no building yet", until the first trigger stores a lot index.
 	/// </summary>
-	private int btemppos = 99;
+	private int currentBuildPos = 99;
 	public Transform moneyBar;
 	public bool[] stopperEntered;
 	public Vector3 temppos,buildpos;
@@ -114,7 +114,7 @@ public class CharacterScript : MonoBehaviour {
 										GetComponent<Rigidbody2D> ().isKinematic = false;
 										transform.GetComponent<SpriteRenderer> ().enabled = true;
 									}else{
-										smScript.BinadanCik(btemppos);
+										smScript.BinadanCik(currentBuildPos);
 										inStopper = false;
 									}
 								}
@@ -156,11 +156,11 @@ public class CharacterScript : MonoBehaviour {
 		if (!inShop && iAmFree) {
 			// The trigger collider has to be a child of the building object.
 			bScript = other.transform.parent.GetComponent<BuildingScript>();
-			btemppos = bScript.buildPos;
+			currentBuildPos = bScript.buildPos;
 			int binatype=bScript.buildPublicType;
 			// A customer skips lots already visited, categories already paid for, and everything
 			// once out of money.
-			if (!ShopEntered [btemppos] && !typeEntered[binatype] && money!=0) {
+			if (!ShopEntered [currentBuildPos] && !typeEntered[binatype] && money!=0) {
 				if (bScript.CurrentCustomer < bScript.maxCustomer && bScript.isWorking) {
 					timer=99;
 					temppos = transform.position;
@@ -180,21 +180,21 @@ public class CharacterScript : MonoBehaviour {
 						audio.Play ();
 					}
 					bScript.CurrentCustomer ++;
-					ShopEntered [btemppos] = true;
+					ShopEntered [currentBuildPos] = true;
 					typeEntered [binatype] = true;
 					inShop = true;
 				}
-				else if (!stopperEntered [btemppos]) {
-					if(smScript.BinayaGir(btemppos)){
-						stopperEntered [btemppos] = true;
+				else if (!stopperEntered [currentBuildPos]) {
+					if(smScript.BinayaGir(currentBuildPos)){
+						stopperEntered [currentBuildPos] = true;
 						inShop = true;
 						inStopper = true;
 						iAmFree = false;
 						// Depends on a scene object named "bback_" plus the lot index to mark the
 						// return point.
-						temppos = GameObject.Find("bback_"+btemppos).transform.position;
-						buildpos = smScript.BinaPosGetir(btemppos);
-						waittime = smScript.GetWaitTime(btemppos);
+						temppos = GameObject.Find("bback_"+currentBuildPos).transform.position;
+						buildpos = smScript.BinaPosGetir(currentBuildPos);
+						waittime = smScript.GetWaitTime(currentBuildPos);
 						timer=99;
 					}
 				}

@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
 	BannerView bannerView;
 	bool isPremium=false;
 	InterstitialAd interstitial;
-	string myTag = "blmnrd_37";
+	string levelReachedKey = "blmnrd_37";
 	/* ************ */
 
 	// Use this for initialization
@@ -192,9 +192,9 @@ public class GameManager : MonoBehaviour {
 			GameObject.Find ("txtheader_fail").SetActive (false);
 			GameObject.Find ("plend_gobj_fail").SetActive (false);
 			GameObject.Find("plend_txt_cdays").GetComponentInChildren<Text>().text = currentDay + " / " + gunMusteri.Length + " days";
-			// Only the highest level reached is saved under myTag.
-			if (levelNum > PlayerPrefs.GetInt (myTag, 0)) {
-				PlayerPrefs.SetInt (myTag, levelNum);
+			// Only the highest level reached is saved under levelReachedKey.
+			if (levelNum > PlayerPrefs.GetInt (levelReachedKey, 0)) {
+				PlayerPrefs.SetInt (levelReachedKey, levelNum);
 			}
 		} else {
 			GameObject.Find ("txtheader_complete").SetActive (false);
@@ -315,9 +315,9 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public bool binaSat(Vector3 position,int buildPos){
 		satisikonlari (true);
-		GameObject building = Instantiate (Resources.Load("prefabs/salesign",typeof(GameObject)), position, Quaternion.identity) as GameObject;
-		building.transform.parent=saleicons.transform;
-		building.GetComponent<SaleSignScript> ().buildPos = buildPos;
+		GameObject saleSign = Instantiate (Resources.Load("prefabs/salesign",typeof(GameObject)), position, Quaternion.identity) as GameObject;
+		saleSign.transform.parent=saleicons.transform;
+		saleSign.GetComponent<SaleSignScript> ().buildPos = buildPos;
 		satisikonlari (false);
 		// sellprice comes from the last UpdateBilgi, so this depends on the panel that was opened.
 		money += sellprice;
@@ -432,9 +432,9 @@ public class GameManager : MonoBehaviour {
 		if (money >= BinaUpdateCosts [aktifbina, 0]) {
 			satisikonlari (true);
 		} else {
-			GameObject temp=Instantiate(Resources.Load("prefabs/errormsg",typeof(GameObject)),transform.position,Quaternion.identity) as GameObject;
-			temp.transform.SetParent(canvas, false);
-			temp.transform.GetChild(0).GetComponent<Text>().text="You don't have enough money to buy this building.";
+			GameObject errorMsg=Instantiate(Resources.Load("prefabs/errormsg",typeof(GameObject)),transform.position,Quaternion.identity) as GameObject;
+			errorMsg.transform.SetParent(canvas, false);
+			errorMsg.transform.GetChild(0).GetComponent<Text>().text="You don't have enough money to buy this building.";
 		}
 	}
 
@@ -457,9 +457,9 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 
-	public void satisikonlari(bool type){
+	public void satisikonlari(bool show){
 		Vector3 SatisIkonPos=saleicons.transform.position;
-		if (type) {
+		if (show) {
 			// A y of 6 puts the sale icons in view and a y of 60 hides them off screen.
 			SatisIkonPos.y=6f;
 		} else {
